@@ -80,7 +80,7 @@ public class GameHost
                 break;
             case "key":
                 Engine.PressKey(Enum.Parse<KeyCode>(argument));
-                Frame();
+                Settle();
                 break;
             case "wait":
                 Engine.Wait(float.Parse(argument, CultureInfo.InvariantCulture));
@@ -128,15 +128,13 @@ public class GameHost
         {
             Console.WriteLine(e);
         }
-        Frame();
+        Settle();
     }
 
-    // A scene that this frame loads runs its first frame before the next command reaches it.
-    private static void Frame()
+    // A click or a key takes a tenth of a second, as a hand does: then the next command comes.
+    private static void Settle()
     {
-        string scene = SceneManager.GetActiveScene().name;
-        Engine.Frame();
-        if (SceneManager.GetActiveScene().name != scene) Engine.Frame();
+        Engine.Wait(0.1f);
     }
 
     private static void Show()

@@ -610,8 +610,8 @@ public class Character : ExposableMonobehaviour {
 		this.health = GameMathLibrary.GetCharacterHealth(this.characterLevel, this.basehealth, this.healthScale);
 		this.physicalDamage = GameMathLibrary.GetMonsterDamage(this.characterLevel, this.basePhysicalDamage, this.physicalScale);
 		this.magicalDamage = GameMathLibrary.GetMonsterDamage(this.characterLevel, this.baseMagicalDamage, this.magicalScale);
-		this.armor = GameMathLibrary.GetMonsterDamage(this.characterLevel, this.baseArmor, this.armorScale);
-		this.resistance = GameMathLibrary.GetMonsterDamage(this.characterLevel, this.baseResistance, this.resistanceScale);
+		this.armor = GameMathLibrary.GetCharacterArmor(this.characterLevel, this.baseArmor, this.armorScale);
+		this.resistance = GameMathLibrary.GetCharacterArmor(this.characterLevel, this.baseResistance, this.resistanceScale);
 
 		// Re-apply equipment bonuses to the new stats.
 		if (this.equippedWeapon != null) {ApplyEquipment(this.equippedWeapon);}

@@ -173,6 +173,7 @@ public class CombatSystem : MonoBehaviour
             // if reference found, check if a battle is occuring (monsters remaining) or not (all dead)
             else
             {
+                abilityManagerReference.HotkeyInputProcess();
                 UpdateMonsters();
 
                 //monsters remain, process the characters' auto attacks
@@ -953,6 +954,12 @@ public class CombatSystem : MonoBehaviour
                             //stash references of alive characters
                             aliveCharacters.Add(characters[j]);
                         }
+                    }
+
+                    // Once no hero is alive there is no one to hit, and the attack ends.
+                    if (aliveCount == 0)
+                    {
+                        break;
                     }
 
                     for (int j = 0; j < aliveCharacters.Count; j++)

@@ -315,6 +315,11 @@ public class GameInformation : MonoBehaviour {
             dataCharacter2CurrentHP = dataInFile.character2CurrentHP;
             dataCharacter3CurrentHP = dataInFile.character3CurrentHP;
             dataCharacter4CurrentHP = dataInFile.character4CurrentHP;
+
+            dataCharacter1MaxHP = dataInFile.character1MaxHP;
+            dataCharacter2MaxHP = dataInFile.character2MaxHP;
+            dataCharacter3MaxHP = dataInFile.character3MaxHP;
+            dataCharacter4MaxHP = dataInFile.character4MaxHP;
             OnLoadRegen(dataYearSaved, dataDayOfYearSaved, dataHourSaved, dataMinuteSaved);
 
             datacharacter1Equip1 = dataInFile.character1Equip1;

@@ -20,10 +20,12 @@ public sealed class Harness : IDisposable
     private readonly TextWriter console = Console.Out;
     private readonly StringWriter output = new StringWriter();
     public readonly GameHost Host = new GameHost();
-    public readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "idle-dungeon-test-" + Guid.NewGuid().ToString("N"));
+    public readonly string SaveFolder;
 
-    public Harness(bool start = true)
+    // A run that shares saveFolder with an earlier one finds that run's save.
+    public Harness(bool start = true, string saveFolder = null)
     {
+        SaveFolder = saveFolder ?? Path.Combine(Path.GetTempPath(), "idle-dungeon-test-" + Guid.NewGuid().ToString("N"));
         foreach (KeyValuePair<FieldInfo, object> field in initialStatics) field.Key.SetValue(null, field.Value);
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", SaveFolder);
         Console.SetOut(output);
