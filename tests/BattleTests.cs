@@ -56,6 +56,18 @@ public class BattleTests
         return Regex.Matches(screen, @"button Monster \d: on").Count;
     }
 
+    // Enters the first dungeon, after setting up the party, until its first wave has two monsters
+    // or more, whose attacks come in the same frame.
+    private static void EnterForAWaveOfTwo(Harness run, Action setUp)
+    {
+        for (int tries = 0; ; tries++)
+        {
+            setUp();
+            if (MonstersShown(run.Do("click Cave of Harrowing-ness", "show")) >= 2 || tries == 20) return;
+            run.Do("click Menu", "click Options Tab", "click Options Screen/Quit to Town");
+        }
+    }
+
     [Fact]
     public void WavesSpawnTheDungeonsMonstersAtTheRoomsLevel()
     {
@@ -231,6 +243,10 @@ public class BattleTests
         run.Do("click Ability 3");
         Assert.Equal(35, valla.CurrentHealth);
         Assert.Equal(41 + 46, tom.CurrentHealth);
+        string ready = run.Do("wait 7.5", "show");
+        Assert.Contains("text Abilities/Ability 1 Text: Ready", ready);
+        Assert.Contains("slider Abilities/Ability 1 Slider: 1", ready);
+        Assert.Contains("button Abilities/Ability 1: on", ready);
     }
 
     [Fact]
@@ -390,14 +406,8 @@ public class BattleTests
     {
         using Harness run = new Harness();
         run.Do("click Start", "click Continue");
-        // A party of one living hero at 1 HP, against a first wave of two or more, whose attacks
-        // come in the same frame.
-        for (int tries = 0; ; tries++)
-        {
-            foreach (Character hero in run.Party) hero.CurrentHealth = hero.CharacterName == "Bol" ? 1 : 0;
-            if (MonstersShown(run.Do("click Cave of Harrowing-ness", "show")) >= 2 || tries == 20) break;
-            run.Do("click Menu", "click Options Tab", "click Options Screen/Quit to Town");
-        }
+        // One living hero at 1 HP.
+        EnterForAWaveOfTwo(run, () => run.Party.ForEach(hero => hero.CurrentHealth = hero.CharacterName == "Bol" ? 1 : 0));
 
         Task fight = Task.Run(() => run.Do("wait 5"));
         Assert.True(fight.Wait(TimeSpan.FromSeconds(30)), "the battle hung");
@@ -405,5 +415,38 @@ public class BattleTests
         Assert.Contains("scene: gameover", over);
         Assert.Contains("music: none", over);
         Assert.Contains("scene: town", run.Do("click Town", "show"));
+    }
+
+    [Fact]
+    public void AutoAttacksHitOnlyTheLivingAndArmorTakesItsShare()
+    {
+        using Harness run = new Harness();
+        run.Do("click Start", "click Continue");
+        EnterForAWaveOfTwo(run, () => { });
+        CombatSystem combat = Combat(run);
+        foreach (Monster monster in combat.currentMonsters)
+        {
+            monster.PhysicalDamage = 30;
+            monster.MagicalDamage = 0;
+            monster.CriticalChance = -1f;
+            monster.CurrentHealth = 100000;
+        }
+        combat.currentMonsters[0].CurrentHealth = 0;
+        combat.monsterPositions[0].enabled = false;
+        Character bol = run.Party[0];
+        bol.Health = 10000;
+        bol.CurrentHealth = 10000;
+        bol.Armor = 20;
+        bol.DodgeChance = 0f;
+        foreach (Character hero in run.Party.Skip(1)) hero.CurrentHealth = 0;
+        GameInformation.Gold = 0;
+
+        run.Do("wait 3");
+        // Each hit of 30 loses 20 / 2.5 to armor; a fallen monster is never hit again, or it
+        // would pay its gold again.
+        int lost = 10000 - bol.CurrentHealth;
+        Assert.True(lost > 0 && lost % 22 == 0, "lost " + lost);
+        Assert.All(run.Party.Skip(1), hero => Assert.Equal(0, hero.CurrentHealth));
+        Assert.Equal(0, GameInformation.Gold);
     }
 }
