@@ -183,6 +183,8 @@ public class BattleTests
         Assert.True(GameInformation.beatDungeon1);
         Assert.True(CombatSystem.pause);
 
+        // A weaker party, so the boss outlives the first moments of the new fight.
+        run.Party.ForEach(hero => { hero.PhysicalDamage = 1; hero.MagicalDamage = 0; });
         string again = run.Do("click Fight Again", "wait 0.2", "show");
         Assert.False(CombatSystem.pause);
         Assert.Contains("text Monster Health Bar 1/Monster Health Text 1: Lvl 10 Cave Troll", again);
