@@ -34,7 +34,7 @@ namespace SimpleJSON
             }
         }
 
-        public bool IsMissing { get { return element.ValueKind == JsonValueKind.Undefined; } }
+        private bool IsMissing { get { return element.ValueKind == JsonValueKind.Undefined; } }
 
         public static bool operator ==(JSONNode node, object other)
         {
