@@ -404,7 +404,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void WhenTheLastHeroFallsTheGameIsOverAndTheTownButtonLeadsBack()
+    public async Task WhenTheLastHeroFallsTheGameIsOverAndTheTownButtonLeadsBack()
     {
         using Harness run = new Harness();
         run.Do("click Start", "click Continue");
@@ -412,7 +412,7 @@ public class BattleTests
         EnterForAWaveOfTwo(run, () => run.Party.ForEach(hero => hero.CurrentHealth = hero.CharacterName == "Bol" ? 1 : 0));
 
         Task fight = Task.Run(() => run.Do("wait 5"));
-        Assert.True(fight.Wait(TimeSpan.FromSeconds(30)), "the battle hung");
+        Assert.True(await Task.WhenAny(fight, Task.Delay(TimeSpan.FromSeconds(30))) == fight, "the battle hung");
         string over = run.Do("show");
         Assert.Contains("scene: gameover", over);
         Assert.Contains("music: none", over);
