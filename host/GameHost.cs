@@ -79,11 +79,12 @@ public class GameHost
                 Pointer(drag, dragged, argument);
                 break;
             case "key":
-                Engine.PressKey(Enum.Parse<KeyCode>(argument));
+                if (!Enum.TryParse(argument, out KeyCode key)) Console.WriteLine("no such key: " + argument);
+                else Engine.PressKey(key);
                 Settle();
                 break;
             case "wait":
-                Engine.Wait(float.Parse(argument, CultureInfo.InvariantCulture));
+                Engine.Wait(float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds) ? seconds : 0f);
                 break;
             case "show":
                 Show();
