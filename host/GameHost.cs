@@ -73,9 +73,9 @@ public class GameHost
             case "drag":
                 int split = argument.LastIndexOf(' ');
                 GameObject dragged = Find(argument.Substring(0, Math.Max(split, 0)));
-                if (dragged == null) break;
+                if (dragged == null || !float.TryParse(argument.Substring(split + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out float dy)) break;
                 Vector3 position = dragged.transform.position;
-                dragged.transform.position = new Vector3(position.x, position.y + float.Parse(argument.Substring(split + 1), CultureInfo.InvariantCulture), position.z);
+                dragged.transform.position = new Vector3(position.x, position.y + dy, position.z);
                 Pointer(drag, dragged, argument);
                 break;
             case "key":
