@@ -305,6 +305,8 @@ public class GameHost
             Button enterDungeon = MakeButton(dungeonName, requirements.gameObject, () => changer.EnterDungeon(dungeonName), i == 0);
             if (i > 0) Set(requirements, "dungeon" + (i + 1), enterDungeon.gameObject);
         }
+        requirements.gameObject.SetActive(false);
+        bars.dungeonButton.onClick.AddListener(() => requirements.gameObject.SetActive(!requirements.gameObject.activeSelf));
 
         MakeText("Gold Text").gameObject.AddComponent<GoldText>();
         MakeText("Medal Text").gameObject.AddComponent<MedalText>();
@@ -400,7 +402,7 @@ public class GameHost
         icons.notification = notification;
 
         combat.victoryGroup = Make("Victory Group");
-        Victory victory = Add<Victory>("Victory", combat.victoryGroup);
+        Victory victory = combat.victoryGroup.AddComponent<Victory>();
         victory.notification = notification;
         victory.combatSystem = combat;
         victory.victoryGroup = combat.victoryGroup;

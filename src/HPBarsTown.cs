@@ -59,6 +59,7 @@ public class HPBarsTown : MonoBehaviour {
             }
         }
         soundManager = GameObject.FindGameObjectWithTag("SoundSystem").GetComponent<Sound>();
+        soundManager.PlayTownScreenMusic();
 
 
 

@@ -13,7 +13,7 @@ public class BattleTests
         Harness run = new Harness();
         run.Do("click Start", "click Continue");
         GameInformation.Gold = gold;
-        run.Do("click Cave of Harrowing-ness");
+        run.Do("click Dungeons", "click Cave of Harrowing-ness");
         return run;
     }
 
@@ -38,7 +38,7 @@ public class BattleTests
     private static Harness AtTheBoss()
     {
         Harness run = StrongParty();
-        run.Do("click Cave of Harrowing-ness");
+        run.Do("click Dungeons", "click Cave of Harrowing-ness");
         for (int tries = 0; tries < 200 && !run.Do("show").Contains("Room 10/10"); tries++) run.Do("wait 0.2", "click Next Room");
         return run;
     }
@@ -63,7 +63,7 @@ public class BattleTests
         for (int tries = 0; ; tries++)
         {
             setUp();
-            if (MonstersShown(run.Do("click Cave of Harrowing-ness", "show")) >= 2 || tries == 20) return;
+            if (MonstersShown(run.Do("click Dungeons", "click Cave of Harrowing-ness", "show")) >= 2 || tries == 20) return;
             run.Do("click Menu", "click Options Tab", "click Options Screen/Quit to Town");
         }
     }
@@ -74,7 +74,7 @@ public class BattleTests
         using Harness run = new Harness();
         run.Do("click Start");
         GameInformation.beatDungeon1 = true;
-        string battle = run.Do("click Continue", "click Demon Carnival", "show");
+        string battle = run.Do("click Continue", "click Dungeons", "click Demon Carnival", "show");
         Assert.Contains("image Room BG: Art/Dungeon/2/1", battle);
         MatchCollection labels = Regex.Matches(battle, @"text Monster Health Bar (\d)/Monster Health Text \1: Lvl 11 (\w+)");
         Assert.NotEmpty(labels);
@@ -189,6 +189,15 @@ public class BattleTests
         Assert.False(CombatSystem.pause);
         Assert.Contains("text Monster Health Bar 1/Monster Health Text 1: Lvl 10 Cave Troll", again);
         Assert.Contains("music: bossThemeMusic", again);
+
+        // The panel reopens with its group; Start does not run again, so no second medal.
+        Combat(run).currentMonsters[0].CurrentHealth = 1;
+        string second = run.Do("click Monster 1", "show");
+        Assert.Contains("text Victory Group/Victory Text: Victory!", second);
+        Assert.Contains("button Victory Group/Fight Again: on", second);
+        Assert.Contains("button Victory Group/Quit to Town: on", second);
+        Assert.Equal(1, GameInformation.Medals);
+        Assert.Contains("scene: town", run.Do("click Quit to Town", "show"));
     }
 
     [Fact]
@@ -303,7 +312,9 @@ public class BattleTests
         {
             WaitFor(run, "Victory!");
             run.Party[3].CurrentHealth = 100;
-            Assert.Contains("scene: town", run.Do("click Quit to Town", "show"));
+            string town = run.Do("click Quit to Town", "show");
+            Assert.Contains("scene: town", town);
+            Assert.Contains("music: townScreenMusic", town);
             // Regeneration may have come in the last frame of the battle.
             Assert.InRange(run.Party[3].CurrentHealth, 100, 100 + GameMathLibrary.GetRestBonus(20));
             Assert.False(CombatSystem.pause);

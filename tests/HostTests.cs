@@ -6,7 +6,7 @@ public class HostTests
     public void NewGameReachesTheBattleClearsARoomAndMovesOn()
     {
         using Harness run = new Harness();
-        run.Do("click Start", "click Continue", "click Cave of Harrowing-ness", "wait 6");
+        run.Do("click Start", "click Continue", "click Dungeons", "click Cave of Harrowing-ness", "wait 6");
 
         string battle = run.Do("show");
         Assert.Contains("scene: test", battle);

@@ -33,7 +33,7 @@ public class SaveTests
             ("notified11", true), ("notified21", true), ("notified31", true), ("notified41", true));
 
         using Harness run = new Harness(saveFolder: folder);
-        string town = run.Do("click Load", "show");
+        string town = run.Do("click Load", "click Dungeons", "show");
         Character bol = run.Party[0], tom = run.Party[1];
         Assert.Equal(new[] { 2, 3, 1, 1 }, run.Party.ConvertAll(c => c.CharacterLevel));
         // Ten minutes of rest (eleven if the clock turned a minute meanwhile), never past full.

@@ -101,7 +101,7 @@ public class TitleTests
         Assert.Contains("music: titleScreenMusic", on);
 
         Assert.Contains("music: townScreenMusic", run.Do("click Start", "click Continue", "click Music", "click Music", "show"));
-        run.Do("click Cave of Harrowing-ness", "click Menu", "click Options Tab", "click Options Screen/Music");
+        run.Do("click Dungeons", "click Cave of Harrowing-ness", "click Menu", "click Options Tab", "click Options Screen/Music");
         Assert.Contains("music: none", run.Do("click Menu", "wait 1", "show"));
         Assert.Contains("music: battleThemeMusic", run.Do("click Menu", "click Options Tab", "click Options Screen/Music", "show"));
     }

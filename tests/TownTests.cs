@@ -32,7 +32,7 @@ public class TownTests
     private static Harness HurtPartyInTown()
     {
         Harness run = new Harness();
-        run.Do("click Start", "click Continue", "click Cave of Harrowing-ness", "click Menu");
+        run.Do("click Start", "click Continue", "click Dungeons", "click Cave of Harrowing-ness", "click Menu");
         run.Party[0].CurrentHealth = run.Party[0].Health - 1;
         run.Party[2].CurrentHealth = 10;
         run.Do("click Options Tab", "click Options Screen/Quit to Town");
@@ -91,12 +91,16 @@ public class TownTests
         run.Do("click Start");
         GameInformation.beatDungeon1 = true;
         GameInformation.beatDungeon2 = true;
-        string town = run.Do("click Continue", "show");
+        string closed = run.Do("click Continue", "show");
+        Assert.Contains("music: townScreenMusic", closed);
+        Assert.DoesNotContain("Dungeon List", closed);
+        string town = run.Do("click Dungeons", "show");
         Assert.Contains("button Dungeon List/Cave of Harrowing-ness: on", town);
         Assert.Contains("button Dungeon List/Demon Carnival: on", town);
         Assert.Contains("button Dungeon List/Umbragog's Zoo: on", town);
         Assert.DoesNotContain("Elemental Dump", town);
         Assert.DoesNotContain("Lair of Dun-Umbragog", town);
+        Assert.DoesNotContain("Dungeon List", run.Do("click Dungeons", "show"));
     }
 
     [Fact]
@@ -105,7 +109,7 @@ public class TownTests
         using Harness run = new Harness();
         run.Do("click Start");
         GameInformation.beatDungeon1 = GameInformation.beatDungeon2 = GameInformation.beatDungeon3 = GameInformation.beatDungeon4 = true;
-        Assert.Contains("scene: test", run.Do("click Continue", "click Lair of Dun-Umbragog", "show"));
+        Assert.Contains("scene: test", run.Do("click Continue", "click Dungeons", "click Lair of Dun-Umbragog", "show"));
         Dungeon dungeon = GameObject.FindGameObjectWithTag("Dungeon").GetComponent<Dungeon>();
         Assert.Equal("Lair of Dun-Umbragog", dungeon.dungeonName);
         Assert.Equal(Enumerable.Range(41, 10), dungeon.rooms.Select(r => r.roomLevel));
