@@ -427,7 +427,9 @@ public class BattleTests
         string over = run.Do("show");
         Assert.Contains("scene: gameover", over);
         Assert.Contains("music: none", over);
-        Assert.Contains("scene: town", run.Do("click Town", "show"));
+        string town = run.Do("click Town", "show");
+        Assert.Contains("scene: town", town);
+        Assert.Contains("music: townScreenMusic", town);
     }
 
     [Fact]
