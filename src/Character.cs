@@ -552,14 +552,14 @@ public class Character : ExposableMonobehaviour {
 	private void calculatePhysicalDPS()
 	{
 		// Example: 10 damage at 1.5 attacks per second, with 0.2 critical chance and 2.0 critical
-		// damage, gives 15 * (1 + 0.4) = 21.
-		this.PhysicalDPS =  (this.physicalDamage * this.attackSpeed) * ( 1 + (this.criticalDamage * this.criticalChance) );
+		// damage, gives 15 * (1 + 0.2) = 18.
+		this.PhysicalDPS =  (this.physicalDamage * this.attackSpeed) * ( 1 + ((this.criticalDamage - 1) * this.criticalChance) );
 		this.TotalDPS = this.physicalDPS + this.magicalDPS;
 	}
 
 	private void calculateMagicalDPS()
 	{
-		this.MagicalDPS =  (this.magicalDamage * this.attackSpeed) * ( 1 + (this.criticalDamage * this.criticalChance) );
+		this.MagicalDPS =  (this.magicalDamage * this.attackSpeed) * ( 1 + ((this.criticalDamage - 1) * this.criticalChance) );
 		this.TotalDPS = this.PhysicalDPS + this.MagicalDPS;
 	}
 

@@ -907,7 +907,7 @@ public class CombatSystem : MonoBehaviour
         for (int i = 0; i < currentMonsters.Count; i++)
         {
             //check if the timer is equivalent to the attack speed modifier, and if a battle is currently going on.
-            if (monsterTimeBetweenAttacks[i] >= 1 / currentMonsters[i].AttackSpeed && AllMonstersAreDead() == false)
+            if (monsterTimeBetweenAttacks[i] >= 1 / currentMonsters[i].AttackSpeed && currentMonsters[i].CurrentHealth > 0 && AllMonstersAreDead() == false)
             {
                 // Monster timers use the same 1 / AttackSpeed rule, indexed by slot. They run even
                 // after all monsters die, but attacks are guarded.
@@ -930,7 +930,7 @@ public class CombatSystem : MonoBehaviour
 
                     character1.CurrentHealth -= (int)(damageDealt * 0.5f);
                     character1.CurrentHealth = Mathf.Clamp(character1.CurrentHealth, 0, character1.Health);
-                    StartCoroutine(CharacterDamageTextFloat(1, (int)damageDealt));
+                    StartCoroutine(CharacterDamageTextFloat(1, (int)(damageDealt * 0.5f)));
 
                 }
                 // A miss or dodge still sets hit, so each attack resolves against exactly one pick

@@ -297,8 +297,9 @@ public class GameInformation : MonoBehaviour {
         {
             BinaryFormatter bf = new BinaryFormatter();
             FileStream file = File.Open(Application.persistentDataPath + "/playerInfo.dat", FileMode.Open);
-            PlayerData dataInFile = (PlayerData)bf.Deserialize(file);
-            file.Close();
+            PlayerData dataInFile;
+            try { dataInFile = (PlayerData)bf.Deserialize(file); }
+            finally { file.Close(); }
 
             dataYearSaved = dataInFile.year;
             dataDayOfYearSaved = dataInFile.dayOfYear;

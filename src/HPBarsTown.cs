@@ -85,7 +85,7 @@ public class HPBarsTown : MonoBehaviour {
                 
                 if (dungeonButton != null)
                 {
-                    dungeonButton.interactable = true;
+                    dungeonButton.interactable = false;
                 }
             }
             else
@@ -166,8 +166,8 @@ public class HPBarsTown : MonoBehaviour {
             }
             else
             {
-                healGold.interactable = false;
-                healMedal.interactable = false;
+                if(healGold != null){ healGold.interactable = false; }
+                if(healMedal != null){ healMedal.interactable = false; }
             }
         }
     }

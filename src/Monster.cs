@@ -360,18 +360,18 @@ public class Monster : ExposableMonobehaviour {
 	}
 
 	/// <summary>
-	/// Expected damage per second counting crits is damage * speed * (1 + critDamage * critChance).
-	/// For example, 10 damage at speed 2 with crit chance 0.25 and crit damage 2 gives 10 * 2 * 1.5
-	/// = 30.
+	/// Expected damage per second counting crits is damage * speed * (1 + (critDamage - 1) *
+	/// critChance). For example, 10 damage at speed 2 with crit chance 0.25 and crit damage 2 gives
+	/// 10 * 2 * 1.25 = 25.
 	/// </summary>
 	private void calculatePhysicalDPS ()
 	{
-		PhysicalDPS = physicalDamage * attackSpeed * (1 + (criticalDamage * criticalChance));
+		PhysicalDPS = physicalDamage * attackSpeed * (1 + ((criticalDamage - 1) * criticalChance));
 		TotalDPS = physicalDPS + magicalDPS;
 	}
 	private void calculateMagicalDPS ()
 	{
-		MagicalDPS = magicalDamage * attackSpeed * (1 + (criticalDamage * criticalChance));
+		MagicalDPS = magicalDamage * attackSpeed * (1 + ((criticalDamage - 1) * criticalChance));
 		TotalDPS = PhysicalDPS + MagicalDPS;
 	}
 	private void calculateTotalDPS (){

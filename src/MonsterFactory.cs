@@ -109,6 +109,9 @@ public class MonsterFactory : MonoBehaviour {
 			{
 				tempMonster.PhysicalDamage = GameMathLibrary.GetMonsterDamage(monsterLevel, tempInt, tempFloat);
 			}
+			else{
+				Debug.Log("SpawnMonster Error: Could not initialize physicalDamageScale for monsterType of \"" + monsterType + "\"");
+			}
 		}
 		else{
 			Debug.Log("SpawnMonster Error: Could not initialize physicalDamage for monsterType of \"" + monsterType + "\"");
@@ -120,6 +123,9 @@ public class MonsterFactory : MonoBehaviour {
 			if(float.TryParse(monsterData[monsterType]["magicalDamageScale"], out tempFloat))
 			{
 				tempMonster.MagicalDamage = GameMathLibrary.GetMonsterDamage(monsterLevel, tempInt, tempFloat);
+			}
+			else{
+				Debug.Log("SpawnMonster Error: Could not initialize magicalDamageScale for monsterType of \"" + monsterType + "\"");
 			}
 		}
 		else{

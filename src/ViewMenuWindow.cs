@@ -241,8 +241,8 @@ public class ViewMenuWindow : MonoBehaviour {
         statusCharacter1_name.text = character1.name.ToString();
         statusCharacter1_level.text = "Lv: " + character1.CharacterLevel.ToString();
         statusCharacter1_hp.text = character1.CurrentHealth.ToString() + " / " + character1.Health.ToString() + " HP";
-        statusCharacter1_dmg.text = "DMG: " + character1.PhysicalDamage.ToString();
-        statusCharacter1_dps.text = "DPS: " + character1.PhysicalDPS.ToString();
+        statusCharacter1_dmg.text = "DMG: " + (character1.PhysicalDamage + character1.MagicalDamage).ToString();
+        statusCharacter1_dps.text = "DPS: " + character1.TotalDPS.ToString();
         statusCharacter1_armr.text = "AMR: " + character1.Armor.ToString();
         statusCharacter1_res.text = "RES: " + character1.Resistance.ToString();
 
@@ -250,8 +250,8 @@ public class ViewMenuWindow : MonoBehaviour {
         statusCharacter2_name.text = character2.name.ToString();
         statusCharacter2_level.text = "Lv: " + character2.CharacterLevel.ToString();
         statusCharacter2_hp.text = character2.CurrentHealth.ToString() + " / " + character2.Health.ToString() + " HP";
-        statusCharacter2_dmg.text = "DMG: " + character2.PhysicalDamage.ToString();
-        statusCharacter2_dps.text = "DPS: " + character2.PhysicalDPS.ToString();
+        statusCharacter2_dmg.text = "DMG: " + (character2.PhysicalDamage + character2.MagicalDamage).ToString();
+        statusCharacter2_dps.text = "DPS: " + character2.TotalDPS.ToString();
         statusCharacter2_armr.text = "AMR: " + character2.Armor.ToString();
         statusCharacter2_res.text = "RES: " + character2.Resistance.ToString();
 
@@ -259,10 +259,8 @@ public class ViewMenuWindow : MonoBehaviour {
         statusCharacter3_name.text = character3.name.ToString();
         statusCharacter3_level.text = "Lv: " + character3.CharacterLevel.ToString();
         statusCharacter3_hp.text = character3.CurrentHealth.ToString() + " / " + character3.Health.ToString() + " HP";
-        // Slots 3 and 4 show magical damage and DPS, while slots 1 and 2 show physical. Slot order
-        // comes from the tag search, so the figure shown depends on which wizard lands where.
-        statusCharacter3_dmg.text = "DMG: " + character3.MagicalDamage.ToString();
-        statusCharacter3_dps.text = "DPS: " + character3.MagicalDPS.ToString();
+        statusCharacter3_dmg.text = "DMG: " + (character3.PhysicalDamage + character3.MagicalDamage).ToString();
+        statusCharacter3_dps.text = "DPS: " + character3.TotalDPS.ToString();
         statusCharacter3_armr.text = "AMR: " + character3.Armor.ToString();
         statusCharacter3_res.text = "RES: " + character3.Resistance.ToString();
 
@@ -270,8 +268,8 @@ public class ViewMenuWindow : MonoBehaviour {
         statusCharacter4_name.text = character4.name.ToString();
         statusCharacter4_level.text = "Lv: " + character4.CharacterLevel.ToString();
         statusCharacter4_hp.text = character4.CurrentHealth.ToString() + " / " + character4.Health.ToString() + " HP";
-        statusCharacter4_dmg.text = "DMG: " + character4.MagicalDamage.ToString();
-        statusCharacter4_dps.text = "DPS: " + character4.MagicalDPS.ToString();
+        statusCharacter4_dmg.text = "DMG: " + (character4.PhysicalDamage + character4.MagicalDamage).ToString();
+        statusCharacter4_dps.text = "DPS: " + character4.TotalDPS.ToString();
         statusCharacter4_armr.text = "AMR: " + character4.Armor.ToString();
         statusCharacter4_res.text = "RES: " + character4.Resistance.ToString();
     }

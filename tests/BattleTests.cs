@@ -56,13 +56,12 @@ public class BattleTests
         return Regex.Matches(screen, @"button Monster \d: on").Count;
     }
 
-    // Enters the first dungeon, after setting up the party, until its first wave has two monsters
-    // or more, whose attacks come in the same frame.
-    private static void EnterForAWaveOfTwo(Harness run, Action setUp)
+    // Enters the first dungeon until its first wave has two monsters or more, whose attacks come in
+    // the same frame.
+    private static void EnterForAWaveOfTwo(Harness run)
     {
         for (int tries = 0; ; tries++)
         {
-            setUp();
             if (MonstersShown(run.Do("click Dungeons", "click Cave of Harrowing-ness", "show")) >= 2 || tries == 20) return;
             run.Do("click Menu", "click Options Tab", "click Options Screen/Quit to Town");
         }
@@ -329,6 +328,9 @@ public class BattleTests
         Assert.True(CombatSystem.pause);
         Assert.Contains("text Menu Window/Menu Screens/Status Screen/Characters/Character 3/Name Text: Valla", status);
         Assert.Contains("text Menu Window/Menu Screens/Status Screen/Characters/Character 1/HP Text: 115 / 115 HP", status);
+        // Daisy's physical 2 and magical 6, as the party panel shows them.
+        Assert.Contains("Characters/Character 4/DMG Text: DMG: 8", status);
+        Assert.Contains("Characters/Character 4/DPS Text: DPS: " + run.Party[3].TotalDPS, status);
         Assert.DoesNotContain("Options Screen", status);
         Assert.DoesNotContain("Status Screen", run.Do("click Abilities Tab", "show"));
         Assert.Contains("button Menu Window/Menu Screens/Options Screen/Music", run.Do("click Options Tab", "show"));
@@ -419,8 +421,9 @@ public class BattleTests
     {
         using Harness run = new Harness();
         run.Do("click Start", "click Continue");
+        EnterForAWaveOfTwo(run);
         // One living hero at 1 HP.
-        EnterForAWaveOfTwo(run, () => run.Party.ForEach(hero => hero.CurrentHealth = hero.CharacterName == "Bol" ? 1 : 0));
+        run.Party.ForEach(hero => hero.CurrentHealth = hero.CharacterName == "Bol" ? 1 : 0);
 
         Task fight = Task.Run(() => run.Do("wait 5"));
         Assert.True(await Task.WhenAny(fight, Task.Delay(TimeSpan.FromSeconds(30))) == fight, "the battle hung");
@@ -437,7 +440,7 @@ public class BattleTests
     {
         using Harness run = new Harness();
         run.Do("click Start", "click Continue");
-        EnterForAWaveOfTwo(run, () => { });
+        EnterForAWaveOfTwo(run);
         CombatSystem combat = Combat(run);
         foreach (Monster monster in combat.currentMonsters)
         {
@@ -447,6 +450,7 @@ public class BattleTests
             monster.CurrentHealth = 100000;
         }
         combat.currentMonsters[0].CurrentHealth = 0;
+        combat.currentMonsters[0].PhysicalDamage = 1000;
         combat.monsterPositions[0].enabled = false;
         Character bol = run.Party[0];
         bol.Health = 10000;
@@ -457,8 +461,8 @@ public class BattleTests
         GameInformation.Gold = 0;
 
         run.Do("wait 3");
-        // Each hit of 30 loses 20 / 2.5 to armor; a fallen monster is never hit again, or it
-        // would pay its gold again.
+        // Each hit of 30 loses 20 / 2.5 to armor; a fallen monster neither hits nor is hit again,
+        // or it would pay its gold again.
         int lost = 10000 - bol.CurrentHealth;
         Assert.True(lost > 0 && lost % 22 == 0, "lost " + lost);
         Assert.All(run.Party.Skip(1), hero => Assert.Equal(0, hero.CurrentHealth));

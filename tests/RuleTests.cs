@@ -44,7 +44,7 @@ public class RuleTests
         hero.AttackSpeed = 1.5f;
         hero.CriticalDamage = 2f;
         hero.CriticalChance = 0.2f;
-        Assert.Equal(21f, hero.TotalDPS, 3);
+        Assert.Equal(18f, hero.TotalDPS, 3);
 
         hero.PhysicalDamage = 7;
         hero.MagicalDamage = 4;
@@ -75,7 +75,7 @@ public class RuleTests
         monster.PhysicalDamage = 10;
         monster.CriticalDamage = 2f;
         monster.CriticalChance = 0.25f;
-        Assert.Equal(30f, monster.PhysicalDPS, 3);
+        Assert.Equal(25f, monster.PhysicalDPS, 3);
 
         monster.MagicalDamage = 5;
         monster.CriticalDamage = 1.5f;

@@ -101,6 +101,10 @@ public class TownTests
         Assert.DoesNotContain("Elemental Dump", town);
         Assert.DoesNotContain("Lair of Dun-Umbragog", town);
         Assert.DoesNotContain("Dungeon List", run.Do("click Dungeons", "show"));
+
+        // A party with a fallen hero can't open the list.
+        run.Party[3].CurrentHealth = 0;
+        Assert.Contains("nothing to click", run.Do("wait 0.1", "click Dungeons"));
     }
 
     [Fact]
