@@ -442,7 +442,7 @@ public class CombatSystem : MonoBehaviour
             {
                 // Casting to float avoids integer division, which would give 0 for any partly
                 // damaged monster. 30 of 120 shows 0.25.
-                monsterHealthBars[i].GetComponent<Slider>().value = (float)currentMonsters[i].CurrentHealth / (float)currentMonsters[i].Health;
+                monsterHealthBars[i].GetComponent<Slider>().value = (float)currentMonsters[i].CurrentHealth / currentMonsters[i].Health;
             }
         }
 
@@ -473,7 +473,7 @@ public class CombatSystem : MonoBehaviour
                 rep = characters[3];
             }
 
-            child.Find("Health Bar").GetComponent<Slider>().value = (float)rep.CurrentHealth / (float)rep.Health;
+            child.Find("Health Bar").GetComponent<Slider>().value = (float)rep.CurrentHealth / rep.Health;
             child.Find("Character Health Text").GetComponent<Text>().text = rep.CurrentHealth + " / " + rep.Health + " HP";
             child.Find("Character Name Text").GetComponent<Text>().text = rep.CharacterName;
             child.Find("Character Level Text").GetComponent<Text>().text = "Lvl " + rep.CharacterLevel;
@@ -638,7 +638,7 @@ public class CombatSystem : MonoBehaviour
 
             if (c31ability == true)
             {
-                damageDealt += (int)(character3.MagicalDamage * 3);
+                damageDealt += character3.MagicalDamage * 3;
                 c31ability = false;
                 abilityManagerReference.c31CooldownTick = 0;
                 abilityManagerReference.UpdateTooltipClear();
@@ -1362,15 +1362,15 @@ public class CombatSystem : MonoBehaviour
     {
         int numberOfTargets = 0;
         // Six times character 2's physical damage hits every living monster once.
-        int damage = (int)(character2.PhysicalDamage * 6);
+        int damage = character2.PhysicalDamage * 6;
         for(int i = 0; i < currentMonsters.Count; i ++)
         {
             if(currentMonsters[i].CurrentHealth > 0)
             {
                 currentMonsters[i].CurrentHealth -= damage;
 
-                StartCoroutine(CrossFadeEnemySpriteOnHit(i, (int)damage));
-                StartCoroutine(DamageTextFloat(i, (int)damage));
+                StartCoroutine(CrossFadeEnemySpriteOnHit(i, damage));
+                StartCoroutine(DamageTextFloat(i, damage));
                 numberOfTargets++;
 
                 if (currentMonsters[i].CurrentHealth <= 0)
@@ -1416,8 +1416,8 @@ public class CombatSystem : MonoBehaviour
             {
                 currentMonsters[i].CurrentHealth -= damage;
 
-                StartCoroutine(CrossFadeEnemySpriteOnHit(i, (int)damage));
-                StartCoroutine(DamageTextFloat(i, (int)damage));
+                StartCoroutine(CrossFadeEnemySpriteOnHit(i, damage));
+                StartCoroutine(DamageTextFloat(i, damage));
 
                 if (currentMonsters[i].CurrentHealth <= 0)
                 {
@@ -1455,9 +1455,9 @@ public class CombatSystem : MonoBehaviour
             if (characters[i].CurrentHealth > 0)
             {
                 int healing = (int)(characters[i].Health * .30f);
-                characters[i].CurrentHealth += (int)healing;
+                characters[i].CurrentHealth += healing;
 
-                StartCoroutine(CharacterHealTextFloat(i + 1, (int)healing));
+                StartCoroutine(CharacterHealTextFloat(i + 1, healing));
             }
         }
         abilityManagerReference.c41CooldownTick = 0;
@@ -1473,9 +1473,9 @@ public class CombatSystem : MonoBehaviour
             {
                 // 5% of max, truncated: Health 250 gives 12.
                 int healing = (int)(characters[i].Health * .05f);
-                characters[i].CurrentHealth += (int)healing;
+                characters[i].CurrentHealth += healing;
 
-                StartCoroutine(CharacterHealTextFloat(i + 1, (int)healing));
+                StartCoroutine(CharacterHealTextFloat(i + 1, healing));
             }
         }
         abilityManagerReference.c42CooldownTick = 0;
@@ -1490,9 +1490,9 @@ public class CombatSystem : MonoBehaviour
             if (characters[i].CurrentHealth > 0)
             {
                 int healing = (int)(characters[i].Health * .50f);
-                characters[i].CurrentHealth += (int)healing;
+                characters[i].CurrentHealth += healing;
 
-                StartCoroutine(CharacterHealTextFloat(i + 1, (int)healing));
+                StartCoroutine(CharacterHealTextFloat(i + 1, healing));
             }
 
             // This runs after the block above, so a living character is never healed twice. A
@@ -1500,9 +1500,9 @@ public class CombatSystem : MonoBehaviour
             if(characters[i].CurrentHealth <= 0)
             {
                 int healing = (int)(characters[i].Health * .50f);
-                characters[i].CurrentHealth += (int)healing;
+                characters[i].CurrentHealth += healing;
 
-                StartCoroutine(CharacterHealTextFloat(i + 1, (int)healing));
+                StartCoroutine(CharacterHealTextFloat(i + 1, healing));
             }
         }
         abilityManagerReference.c43CooldownTick = 0;

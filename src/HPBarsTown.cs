@@ -242,19 +242,19 @@ public class HPBarsTown : MonoBehaviour {
     {
         if(healthBar1 != null)
         {
-            healthBar1.value = (float)character1.CurrentHealth / (float)character1.Health;
+            healthBar1.value = (float)character1.CurrentHealth / character1.Health;
         }
         if(healthBar2 != null)
         {
-            healthBar2.value = (float)character2.CurrentHealth / (float)character2.Health;
+            healthBar2.value = (float)character2.CurrentHealth / character2.Health;
         }
         if(healthBar3 != null)
         {
-            healthBar3.value = (float)character3.CurrentHealth / (float)character3.Health;
+            healthBar3.value = (float)character3.CurrentHealth / character3.Health;
         }
         if(healthBar4 != null)
         {
-            healthBar4.value = (float)character4.CurrentHealth / (float)character4.Health;
+            healthBar4.value = (float)character4.CurrentHealth / character4.Health;
         }
 
     }

@@ -238,7 +238,7 @@ public class ViewMenuWindow : MonoBehaviour {
     //The function that refreshes the text in the status screen stat panels
     public void RefreshStatusScreen() {
         //Character stuff for character 1
-        statusCharacter1_name.text = character1.name.ToString();
+        statusCharacter1_name.text = character1.name;
         statusCharacter1_level.text = "Lv: " + character1.CharacterLevel.ToString();
         statusCharacter1_hp.text = character1.CurrentHealth.ToString() + " / " + character1.Health.ToString() + " HP";
         statusCharacter1_dmg.text = "DMG: " + (character1.PhysicalDamage + character1.MagicalDamage).ToString();
@@ -247,7 +247,7 @@ public class ViewMenuWindow : MonoBehaviour {
         statusCharacter1_res.text = "RES: " + character1.Resistance.ToString();
 
         //Character stuff for character 2
-        statusCharacter2_name.text = character2.name.ToString();
+        statusCharacter2_name.text = character2.name;
         statusCharacter2_level.text = "Lv: " + character2.CharacterLevel.ToString();
         statusCharacter2_hp.text = character2.CurrentHealth.ToString() + " / " + character2.Health.ToString() + " HP";
         statusCharacter2_dmg.text = "DMG: " + (character2.PhysicalDamage + character2.MagicalDamage).ToString();
@@ -256,7 +256,7 @@ public class ViewMenuWindow : MonoBehaviour {
         statusCharacter2_res.text = "RES: " + character2.Resistance.ToString();
 
         //Character stuff for character 3
-        statusCharacter3_name.text = character3.name.ToString();
+        statusCharacter3_name.text = character3.name;
         statusCharacter3_level.text = "Lv: " + character3.CharacterLevel.ToString();
         statusCharacter3_hp.text = character3.CurrentHealth.ToString() + " / " + character3.Health.ToString() + " HP";
         statusCharacter3_dmg.text = "DMG: " + (character3.PhysicalDamage + character3.MagicalDamage).ToString();
@@ -265,7 +265,7 @@ public class ViewMenuWindow : MonoBehaviour {
         statusCharacter3_res.text = "RES: " + character3.Resistance.ToString();
 
         //Character stuff for character 4
-        statusCharacter4_name.text = character4.name.ToString();
+        statusCharacter4_name.text = character4.name;
         statusCharacter4_level.text = "Lv: " + character4.CharacterLevel.ToString();
         statusCharacter4_hp.text = character4.CurrentHealth.ToString() + " / " + character4.Health.ToString() + " HP";
         statusCharacter4_dmg.text = "DMG: " + (character4.PhysicalDamage + character4.MagicalDamage).ToString();
