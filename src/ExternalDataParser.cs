@@ -11,8 +11,6 @@ public static class ExternalDataParser
 
         TextAsset targetAsText = Resources.Load<TextAsset>(targetFile);
 
-        string filetText = targetAsText.text;
-
-        return filetText;
+        return targetAsText.text;
     }
 }

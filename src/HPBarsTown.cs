@@ -71,11 +71,9 @@ public class HPBarsTown : MonoBehaviour {
         if (startHeal)
         {
             tick = tick + Time.deltaTime;
-            float tempTime = 30 - tick;
-            int temp = Mathf.RoundToInt(tempTime);
             if (restTimeTillNextHeal != null)
             {
-                restTimeTillNextHeal.text = ("Time till next Rest Bonus Heal: " + temp.ToString());
+                restTimeTillNextHeal.text = ("Time till next Rest Bonus Heal: " + Mathf.RoundToInt(30 - tick).ToString());
             }
         }
         if (partyEstablished)
