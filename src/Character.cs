@@ -351,9 +351,9 @@ public class Character : ExposableMonobehaviour {
 	{
 		get { return this.threat; }
 		set { 
-			if (value < 0)
+			if (value < CHARACTER_THREAT_MIN)
 			{
-				this.threat = 0;
+				this.threat = CHARACTER_THREAT_MIN;
 			}
 			else 
 			if (value > CHARACTER_THREAT_MAX)
