@@ -516,25 +516,24 @@ public class CombatSystem : MonoBehaviour
                 
             }
             // A dead character's button is disabled. If it was selected, selection moves to the
-            // first living character. everyoneIsDead ends true when one was found, and only false
-            // leads to GameOver.
+            // first living character, and when there is none the game is over.
             if (rep.CurrentHealth <= 0)
             {
                 child.GetComponent<Button>().interactable = false;
 
                 if (rep.Equals(currentlySelectedCharacter))
                 {
-                    bool everyoneIsDead = false;
+                    bool someoneIsAlive = false;
                     for (int i = 0; i < characters.Count; i++)
                     {
                         if (characters[i].CurrentHealth > 0)
                         {
-                            everyoneIsDead = true;
+                            someoneIsAlive = true;
                             currentlySelectedCharacter = characters[i];
                             break;
                         }
                     }
-                    if (everyoneIsDead == false)
+                    if (someoneIsAlive == false)
                         GameOver();
                 }
             }
