@@ -114,23 +114,23 @@ public class CharacterFactory : MonoBehaviour
 		GameObject characterObj = Instantiate(this.characterBase);
 		characterObj.name = characterName;
 		characterObj.transform.parent = this.transform;
-		Character characterBase = characterObj.GetComponent<Character>();
+		Character character = characterObj.GetComponent<Character>();
 		int tempInt = 0;
 		float tempFloat = 0.0f;
 
-		characterBase.CharacterName = this.characterData[characterName]["characterName"];
-		characterBase.CharacterLevel = characterLevel;
-		characterBase.GoldToNextLevel = GameMathLibrary.GetGoldForLevelUp(characterLevel);
+		character.CharacterName = this.characterData[characterName]["characterName"];
+		character.CharacterLevel = characterLevel;
+		character.GoldToNextLevel = GameMathLibrary.GetGoldForLevelUp(characterLevel);
 		// Health
 		if (int.TryParse(this.characterData[characterName]["baseHealth"], out tempInt)) 
 		{
 			if (float.TryParse(this.characterData[characterName]["healthScale"], out tempFloat)) 
 			{
-				characterBase.HealthScale = tempFloat;
-				characterBase.BaseHealth = tempInt;
+				character.HealthScale = tempFloat;
+				character.BaseHealth = tempInt;
 				// Health is set here, before CurrentHealth at the end, because CurrentHealth is
 				// clamped to it.
-				characterBase.Health = GameMathLibrary.GetCharacterHealth(characterLevel, tempInt, tempFloat);
+				character.Health = GameMathLibrary.GetCharacterHealth(characterLevel, tempInt, tempFloat);
 			}
 			else
 			{
@@ -149,7 +149,7 @@ public class CharacterFactory : MonoBehaviour
 		// Health Regen
 		if (float.TryParse(this.characterData[characterName]["healthRegen"], out tempFloat))
 		{
-			characterBase.HealthRegen = tempFloat;
+			character.HealthRegen = tempFloat;
 		}
 		else
 		{
@@ -163,9 +163,9 @@ public class CharacterFactory : MonoBehaviour
 		{
 			if (float.TryParse(this.characterData[characterName]["physicalDamageScale"], out tempFloat)) 
 			{
-				characterBase.PhysicalScale = tempFloat;
-				characterBase.BasePhysicalDamage = tempInt;
-				characterBase.PhysicalDamage = GameMathLibrary.GetMonsterDamage(characterLevel, tempInt, tempFloat);
+				character.PhysicalScale = tempFloat;
+				character.BasePhysicalDamage = tempInt;
+				character.PhysicalDamage = GameMathLibrary.GetMonsterDamage(characterLevel, tempInt, tempFloat);
 			}
 		}
 		else
@@ -180,9 +180,9 @@ public class CharacterFactory : MonoBehaviour
 		{
 			if (float.TryParse(this.characterData[characterName]["magicalDamageScale"], out tempFloat)) 
 			{
-				characterBase.MagicalScale = tempFloat;
-				characterBase.BaseMagicalDamage = tempInt;
-				characterBase.MagicalDamage = GameMathLibrary.GetMonsterDamage(characterLevel, tempInt, tempFloat);
+				character.MagicalScale = tempFloat;
+				character.BaseMagicalDamage = tempInt;
+				character.MagicalDamage = GameMathLibrary.GetMonsterDamage(characterLevel, tempInt, tempFloat);
 			}
 		}
 		else
@@ -196,7 +196,7 @@ public class CharacterFactory : MonoBehaviour
 		// Attack Speed
 		if (float.TryParse(this.characterData[characterName]["attackSpeed"], out tempFloat)) 
 		{
-			characterBase.AttackSpeed = tempFloat;
+			character.AttackSpeed = tempFloat;
 		}
 		else
 		{
@@ -210,9 +210,9 @@ public class CharacterFactory : MonoBehaviour
 		{
 			if (float.TryParse(this.characterData[characterName]["armorScale"], out tempFloat)) 
 			{
-				characterBase.ArmorScale = tempFloat;
-				characterBase.BaseArmor = tempInt;
-				characterBase.Armor = GameMathLibrary.GetCharacterArmor(characterLevel, tempInt, tempFloat);
+				character.ArmorScale = tempFloat;
+				character.BaseArmor = tempInt;
+				character.Armor = GameMathLibrary.GetCharacterArmor(characterLevel, tempInt, tempFloat);
 			}
 		}
 		else
@@ -228,9 +228,9 @@ public class CharacterFactory : MonoBehaviour
 		{
 			if (float.TryParse(this.characterData[characterName]["resistanceScale"], out tempFloat)) 
 			{
-				characterBase.ResistanceScale = tempFloat;
-				characterBase.BaseResistance = tempInt;
-				characterBase.Resistance = GameMathLibrary.GetCharacterArmor(characterLevel, tempInt, tempFloat);
+				character.ResistanceScale = tempFloat;
+				character.BaseResistance = tempInt;
+				character.Resistance = GameMathLibrary.GetCharacterArmor(characterLevel, tempInt, tempFloat);
 			}
 		}
 		else
@@ -244,7 +244,7 @@ public class CharacterFactory : MonoBehaviour
 		// Dodge Chance
 		if (float.TryParse(this.characterData[characterName]["dodgeChance"], out tempFloat)) 
 		{
-			characterBase.DodgeChance = tempFloat;
+			character.DodgeChance = tempFloat;
 		}
 		else
 		{
@@ -258,7 +258,7 @@ public class CharacterFactory : MonoBehaviour
 		{
 			// The critical setters refresh both DPS values, so they run after damage and attack
 			// speed are set. The damage setters above computed DPS with the prefab's other values.
-			characterBase.CriticalChance = tempFloat;
+			character.CriticalChance = tempFloat;
 		}
 		else
 		{
@@ -270,7 +270,7 @@ public class CharacterFactory : MonoBehaviour
 		// Critical Damage
 		if (float.TryParse(this.characterData[characterName]["criticalDamage"], out tempFloat)) 
 		{
-			characterBase.CriticalDamage = tempFloat;
+			character.CriticalDamage = tempFloat;
 		}
 		else
 		{
@@ -282,7 +282,7 @@ public class CharacterFactory : MonoBehaviour
 		// Threat
 		if (int.TryParse(this.characterData[characterName]["threat"], out tempInt)) 
 		{
-			characterBase.Threat = tempInt;
+			character.Threat = tempInt;
 		}
 		else
 		{
@@ -294,7 +294,7 @@ public class CharacterFactory : MonoBehaviour
 
         if (int.TryParse(this.characterData[characterName]["characterID"], out tempInt))
         {
-            characterBase.characterID = tempInt;
+            character.characterID = tempInt;
         }
         else
         {
@@ -305,34 +305,34 @@ public class CharacterFactory : MonoBehaviour
         tempInt = 0;
 
         // Equipment
-		characterBase.EquippedWeapon = null;
-		characterBase.EquippedArmor = null;
+		character.EquippedWeapon = null;
+		character.EquippedArmor = null;
 
         // A level other than 1 counts as saved progress and restores that ID's saved health,
         // capped at the new maximum. Level 1 heroes, and unknown IDs, start at full health.
-        if (characterBase.characterID == 1 &&
-            characterBase.CharacterLevel != 1)
+        if (character.characterID == 1 &&
+            character.CharacterLevel != 1)
         {
-            characterBase.CurrentHealth = GameInformation.dataCharacter1CurrentHP;
+            character.CurrentHealth = GameInformation.dataCharacter1CurrentHP;
         }
-        else if (characterBase.characterID == 2 &&
-            characterBase.CharacterLevel != 1)
+        else if (character.characterID == 2 &&
+            character.CharacterLevel != 1)
         {
-            characterBase.CurrentHealth = GameInformation.dataCharacter2CurrentHP;
+            character.CurrentHealth = GameInformation.dataCharacter2CurrentHP;
         }
-        else if (characterBase.characterID == 3 &&
-            characterBase.CharacterLevel != 1)
+        else if (character.characterID == 3 &&
+            character.CharacterLevel != 1)
         {
-            characterBase.CurrentHealth = GameInformation.dataCharacter3CurrentHP;
+            character.CurrentHealth = GameInformation.dataCharacter3CurrentHP;
         }
-        else if (characterBase.characterID == 4 &&
-            characterBase.CharacterLevel != 1)
+        else if (character.characterID == 4 &&
+            character.CharacterLevel != 1)
         {
-            characterBase.CurrentHealth = GameInformation.dataCharacter4CurrentHP;
+            character.CurrentHealth = GameInformation.dataCharacter4CurrentHP;
         }
         else
         {
-            characterBase.CurrentHealth = characterBase.Health;
+            character.CurrentHealth = character.Health;
         }
 
 
@@ -341,7 +341,7 @@ public class CharacterFactory : MonoBehaviour
 		return characterObj;
 	}
 
-    public GameInformation GetgameInformation()
+    public GameInformation GetGameInformation()
     {
         return this.gameInformationBase;
     }

@@ -81,7 +81,7 @@ public class TitleScreen : MonoBehaviour {
     {
         if (GameObject.FindGameObjectWithTag("Character Factory") != null)
         {
-            GameObject.FindGameObjectWithTag("Character Factory").GetComponent<CharacterFactory>().GetgameInformation().Save();
+            GameObject.FindGameObjectWithTag("Character Factory").GetComponent<CharacterFactory>().GetGameInformation().Save();
         }
         
         Application.Quit();
