@@ -48,13 +48,13 @@ public class MyNotification : MonoBehaviour {
     /// Resets position and timer, so a new message replaces one still scrolling and gets the full
     /// forThisLong.
     /// </summary>
-    public void ReStartTick(string x)
+    public void ReStartTick(string message)
     {
         text.transform.position = oldpos;
 
         gameObject.SetActive(true);
         started = true;
-        realtext.text = x;
+        realtext.text = message;
         timeTick = 0F;
     }
 }
